@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 
 namespace SilverlightApplication1

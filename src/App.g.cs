@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace SilverlightApplication1
+{
+    public partial class App : Application
+    {
+        public void InitializeComponent()
+        {
+            Application.LoadComponent(this, new Uri("/SilverlightApplication1;component/App.xaml", UriKind.Relative));
+        }
+    }
+}
