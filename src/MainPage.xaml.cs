@@ -15,8 +15,7 @@ namespace SilverlightApplication1
         void Button_Click(object sender, RoutedEventArgs e)
         {
             Image newSmallContent = new Image();
-            System.Windows.Media.ImageSourceConverter c = new System.Windows.Media.ImageSourceConverter();
-            newSmallContent.Source = (ImageSource)c.ConvertFromString("Images/bananas.png");
+            newSmallContent.Source = (ImageSource)new ImageSourceConverter().ConvertFromString("Images/bananas.png");
 
             // Expects at least one item, the first a RadTileViewItem holding a
             // RadFluidContentControl; otherwise the lookups below yield null.
