@@ -56,7 +56,7 @@ namespace SilverlightApplication1.Tests
             FluidContentStateConverter converter = new FluidContentStateConverter();
             object[] tiles = [TileViewItemState.Restored, TileViewItemState.Maximized, TileViewItemState.Minimized, (TileViewItemState)9];
             object[] fluids = [FluidContentControlState.Small, FluidContentControlState.Large, FluidContentControlState.Normal, (FluidContentControlState)9];
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < tiles.Length; i++)
             {
                 Assert.Equal(fluids[i % 3], converter.Convert(tiles[i], null, null, null));
                 Assert.Equal(tiles[i % 3], converter.ConvertBack(fluids[i], null, null, null));
